@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no members; behaves exactly as Enemy.
+/// </summary>
+public class NormalEnemy : Enemy
+{
+
+	
+}
