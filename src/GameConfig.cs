@@ -26,7 +26,7 @@ public class GameConfig
 	public const string MAP_ITEM_WALL = "Wall";
 
     /// <summary>
-    /// EnemyManager also compares this as a collider tag, while Fire checks TAG_BOOM.
+    /// Enemy also compares this as a collider tag, while Fire checks TAG_BOOM.
     /// </summary>
     public const string BOMB = "BombPlayer";
     public const string BOMBBOSS = "BombBoss";

@@ -60,6 +60,12 @@ public class PlayerController : MonoBehaviour
             UIInGameManager.Instance.GameOver.gameObject.SetActive(true);
             GameOver();
         }
+        // The last enemy of the map is dead: the level is complete, once, since it pauses the game.
+        else if (GameManager.Instance.NumberEnemy <= 0)
+        {
+            UIInGameManager.Instance.GameComplete.gameObject.SetActive(true);
+            LevelComplete();
+        }
     }
     public void SetAnimation(string name)
     {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 
-public class EnemyManager : MonoBehaviour
+public class Enemy : MonoBehaviour
 {
     const string ANIM_RUN = "Run";
     const string ANIM_ATTACK = "Attack";
@@ -183,6 +183,7 @@ public class EnemyManager : MonoBehaviour
             {
                 gameObject.SetActive(false);
                 PoolManager.Instance.GetFreeObject(GameConfig.EFFECT_ENEMY_DEAD, transform.position, true);
+                GameManager.Instance.NumberEnemy--;
             }
             else if (Type == ENEMY_TYPE.SMART)
             {
@@ -215,6 +216,7 @@ public class EnemyManager : MonoBehaviour
             {
                 gameObject.SetActive(false);
                 PoolManager.Instance.GetFreeObject(GameConfig.EFFECT_ENEMY_DEAD, transform.position, true);
+                GameManager.Instance.NumberEnemy--;
             }
             else if (Type == ENEMY_TYPE.SMART)
             {
