@@ -221,13 +221,15 @@ public class GameTests
     [Fact]
     public void TouchingAnEnemyCostsALifeAndTheLastOpensGameOver()
     {
-        PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "gridbomb-" + Guid.NewGuid() + ".json");
+        Start();
         Profile.Instance.Save("Life", 2);
         m_Host = new Host(new string[0]);
 
         Assert.Contains("life 1 | gem 200 | bombs 1 | remote 5 | player 2,1 | enemies 2 | paused no | open -",
             Run(BreakBox + "; wait 4; " + BackToBox + "; wait 1.6; move -1 0; wait 0.5"));
         Assert.Contains("life 0 | gem 200 | bombs 1 | remote 5 | player 2,1 | enemies 2 | paused yes | open gameover", Run("wait 1"));
+        // Replay starts the map over with the lives of the profile.
+        Assert.Equal("map 1 | time 02:00 | life 2 | gem 200 | bombs 1 | remote 5 | player 1,1 | enemies 2 | paused no | open -", Run("replay"));
     }
 
     [Fact]
