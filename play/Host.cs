@@ -215,7 +215,7 @@ public class Host
         root.SetActive(true);
     }
 
-    // A button on a closed panel, or a hidden one, cannot be tapped.
+    // A button on a closed panel, or a hidden one, cannot be tapped: the tap does nothing.
     static bool Tap(GameObject button)
     {
         Button b = button.GetComponent<Button>();
@@ -247,51 +247,57 @@ public class Host
                     Hud.BtnSpawmBomb();
                     break;
                 case "remote":
-                    if (Tap(Hud.RemoteBoomb)) Hud.BtnRemoteBomb();
+                    if (!Tap(Hud.RemoteBoomb)) return State();
+                    Hud.BtnRemoteBomb();
                     break;
                 case "shop":
-                    if (Tap(Hud.btnShop.gameObject)) Hud.BtnShop();
+                    if (!Tap(Hud.btnShop.gameObject)) return State();
+                    Hud.BtnShop();
                     break;
                 case "pause":
                     Hud.BtnPause();
                     break;
                 case "sound":
-                    if (Tap(Pause.SliderSound.gameObject))
-                    {
-                        Pause.SliderSound.value = Number(w);
-                        Pause.SetVolumeSound();
-                    }
+                    if (!Tap(Pause.SliderSound.gameObject)) return State();
+                    Pause.SliderSound.value = Number(w);
+                    Pause.SetVolumeSound();
                     break;
                 case "music":
-                    if (Tap(Pause.SliderMusic.gameObject))
-                    {
-                        Pause.SliderMusic.value = Number(w);
-                        Pause.SetVolumeMusic();
-                    }
+                    if (!Tap(Pause.SliderMusic.gameObject)) return State();
+                    Pause.SliderMusic.value = Number(w);
+                    Pause.SetVolumeMusic();
                     break;
                 case "resume":
-                    if (Tap(Pause.gameObject)) Pause.BtnResume();
+                    if (!Tap(Pause.gameObject)) return State();
+                    Pause.BtnResume();
                     break;
                 case "buy":
-                    if (Tap(Shop.gameObject)) Shop.BtnBuy(w[1]);
+                    if (!Tap(Shop.gameObject)) return State();
+                    Shop.BtnBuy(w[1]);
                     break;
                 case "close":
-                    if (Tap(Shop.gameObject)) Shop.btnClose();
+                    if (!Tap(Shop.gameObject)) return State();
+                    Shop.btnClose();
                     break;
                 case "helpme":
-                    if (Tap(Over.HelpMeButton.gameObject)) Over.BtnHelpMe();
+                    if (!Tap(Over.HelpMeButton.gameObject)) return State();
+                    Over.BtnHelpMe();
                     break;
                 case "replay":
-                    if (Tap(m_ReplayOver.activeInHierarchy ? m_ReplayOver : m_ReplayComplete)) UIInGameManager.Instance.BtnReplay();
+                    if (!Tap(m_ReplayOver.activeInHierarchy ? m_ReplayOver : m_ReplayComplete)) return State();
+                    UIInGameManager.Instance.BtnReplay();
                     break;
                 case "next":
-                    if (Tap(Complete.BtnNextLevel)) Complete.NextLevel();
+                    if (!Tap(Complete.BtnNextLevel)) return State();
+                    Complete.NextLevel();
                     break;
                 case "rate":
-                    if (Tap(Complete.btnRate.gameObject)) Complete.RateAction();
+                    if (!Tap(Complete.btnRate.gameObject)) return State();
+                    Complete.RateAction();
                     break;
                 case "more":
-                    if (Tap(Complete.gameObject)) Complete.MoreGame();
+                    if (!Tap(Complete.gameObject)) return State();
+                    Complete.MoreGame();
                     break;
                 default:
                     return Commands;
