@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public class Host
 {
-    public const string Commands = "commands: move H V, wait S, bomb, remote, shop, pause, sound V, music V, resume, buy ID, close, helpme, replay, next, rate, more, quit";
+    const string Commands = "commands: move H V, wait S, bomb, remote, shop, pause, sound V, music V, resume, buy ID, close, helpme, replay, next, rate, more, quit";
     public GameHud Hud;
     public GamePause Pause;
     public Shop Shop;
