@@ -117,10 +117,12 @@ namespace UnityEngine
         {
             List<BoxCollider> all = Colliders();
             var contacts = new HashSet<(Collider, Collider)>();
+            var bodies = new List<BoxCollider>();
             foreach (BoxCollider a in all)
             {
                 Rigidbody body = a.GetComponent<Rigidbody>();
                 if (body == null) continue;
+                bodies.Add(a);
                 Vector3 p = a.transform.position;
                 for (int i = 0; i < 3 && !a.isTrigger; i++)
                 {
@@ -135,9 +137,8 @@ namespace UnityEngine
                 }
                 a.transform.position = a.isTrigger ? p + body.velocity * deltaTime : p;
             }
-            foreach (BoxCollider a in all)
+            foreach (BoxCollider a in bodies)
             {
-                if (a.GetComponent<Rigidbody>() == null) continue;
                 foreach (BoxCollider b in all)
                 {
                     if (b.gameObject != a.gameObject && Overlap(a, a.transform.position, b)) contacts.Add(Pair(a, b));
