@@ -27,6 +27,8 @@ public class Enemy : MonoBehaviour
         // A fresh enemy gets one second before fire can cost it Life.
         m_TimeImmortal = 1f;
         m_Velocity = Vector3.left;
+        // FixedUpdate pushes the starting velocity to the Rigidbody again.
+        m_IsNeedUpdateVelocity = true;
 
         m_Animator = GetComponent<Animator>();
         m_Rigidbody = GetComponent<Rigidbody>();

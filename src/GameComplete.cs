@@ -75,8 +75,9 @@ public class GameComplete : MonoBehaviour
         Debug.Log("Start map  current: "+ GameManager.Instance.starNumber);
         Profile.Instance.Save("ListMap" + index, GameManager.Instance.ListMap[index]);
 
-        // Unlocks stop at 60; only the saved value changes here, not CurrentMapUnlock.
-        if(GameManager.Instance.CurrentMapUnlock < 60)
+        // Only beating the newest unlocked map unlocks the next; unlocks stop at 60. Only the saved
+        // value changes here, not CurrentMapUnlock.
+        if(GameManager.Instance.CurrentMap == GameManager.Instance.CurrentMapUnlock && GameManager.Instance.CurrentMapUnlock < 60)
         {
             int mapUnlock = GameManager.Instance.CurrentMapUnlock +1;
             Profile.Instance.Save("UnlockMap", mapUnlock);

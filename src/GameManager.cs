@@ -130,6 +130,8 @@ public class GameManager : MonoBehaviour
 		else if (this != m_Instance)
 		{
 			Destroy(gameObject);    
+			// A copy being destroyed must not reload or wipe the survivor's data.
+			return;
 		}
 
 		Init();

@@ -126,6 +126,13 @@ public class GameTests
         // It patrols between the box at (4,5) and the edge, both ways.
         Assert.InRange(xs.Min(), 4.89f, 5.1f);
         Assert.InRange(xs.Max(), 6.9f, 7.11f);
+        // Turned back at the box, then enabled again, it sets off the starting way.
+        Run("wait 1");
+        Assert.Equal(Vector3.left, horizontal.GetComponent<Rigidbody>().velocity);
+        horizontal.SetActive(false);
+        horizontal.SetActive(true);
+        Run("wait 0.02");
+        Assert.Equal(Vector3.right, horizontal.GetComponent<Rigidbody>().velocity);
 
         Start("2");
         GameObject both = Enemy(GameConfig.ENEMY_ORANGE_JELLY);
@@ -161,8 +168,11 @@ public class GameTests
         Assert.Equal(220, PlayerPrefs.GetInt("Gem", 0));
         Assert.Equal(3, PlayerPrefs.GetInt("ListMap0", 0));
         Assert.Equal(2, PlayerPrefs.GetInt("UnlockMap", 0));
+        // Beating map 1 again unlocks nothing more.
+        Assert.Contains("open complete", Run("replay; " + KillGreen + "; " + KillBlue));
+        Assert.Equal(2, PlayerPrefs.GetInt("UnlockMap", 0));
         Assert.Contains("OpenURL market://details?id=com.example.gridbomb", Printed(() => Run("rate")));
-        Assert.Contains("map 2 | time 02:00 | life 1 | gem 220 | bombs 1 | remote 5 | player 1,1 | enemies 2 | paused no | open -", Run("next"));
+        Assert.Contains("map 2 | time 02:00 | life 1 | gem 240 | bombs 1 | remote 5 | player 1,1 | enemies 2 | paused no | open -", Run("next"));
     }
 
     [Fact]
