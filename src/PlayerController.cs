@@ -94,9 +94,9 @@ public class PlayerController : MonoBehaviour
                 // Snaps the bomb to the nearest whole grid cell, e.g. x 3.6 becomes 4, at a fixed
                 // height of 0.4.
                 Vector3 setPos = new Vector3(Mathf.Round(transform.position.x), 0.4f, Mathf.Round(transform.position.z));
-                GameObject bomb = PoolManager.Instance.GetFreeObject("BombPlayer", setPos);
+                PoolManager.Instance.GetFreeObject("BombPlayer", setPos);
 
-                GameObject effect = PoolManager.Instance.GetFreeObject("BombEffect", setPos);
+                PoolManager.Instance.GetFreeObject("BombEffect", setPos);
             }
         }
     }
