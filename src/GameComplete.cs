@@ -77,7 +77,7 @@ public class GameComplete : MonoBehaviour
 
         // Only beating the newest unlocked map unlocks the next; unlocks stop at 60. Only the saved
         // value changes here, not CurrentMapUnlock.
-        if(GameManager.Instance.CurrentMap == GameManager.Instance.CurrentMapUnlock && GameManager.Instance.CurrentMapUnlock < 60)
+        if(GameManager.Instance.CurrentMap == GameManager.Instance.CurrentMapUnlock && GameManager.Instance.CurrentMapUnlock < GameConfig.MAX_MAP)
         {
             int mapUnlock = GameManager.Instance.CurrentMapUnlock +1;
             Profile.Instance.Save("UnlockMap", mapUnlock);
@@ -98,7 +98,7 @@ public class GameComplete : MonoBehaviour
     private void OnEnable()
     {
         // Map 60 is the last, so Next is disabled there.
-        if(GameManager.Instance.CurrentMap >= 60)
+        if(GameManager.Instance.CurrentMap >= GameConfig.MAX_MAP)
         {
             BtnNextLevel.GetComponent<Button>().interactable = false;
         }
