@@ -124,13 +124,13 @@ public class MapManager : MonoBehaviour
                     }
                     if (item != null)
                     {
-                        GameObject g = Instantiate(item, pos, Quaternion.identity) as GameObject;
+                        GameObject g = Instantiate(item, pos, Quaternion.identity);
                         g.transform.parent = transform;
                     }
 
                     if (isAddGround)
                     {
-                        GameObject g = Instantiate(itemGround, pos, Quaternion.identity) as GameObject;
+                        GameObject g = Instantiate(itemGround, pos, Quaternion.identity);
                         g.transform.parent = transform;
                     }
 
