@@ -75,7 +75,7 @@ public class PlayerController : MonoBehaviour
                 m_Animator.CrossFade(name, 0f);
             }
     }
-    bool CheckIsCanWpawnBomb()
+    bool CheckIsCannotSpawnBomb()
     {
         // True means a bomb must not be placed: during Death, Win or Hurt.
         return m_Animator.GetCurrentAnimatorStateInfo(0).IsName(m_DeathState)
@@ -84,7 +84,7 @@ public class PlayerController : MonoBehaviour
     }
     public void SpawnBomb()
     {
-        if (!CheckIsCanWpawnBomb())
+        if (!CheckIsCannotSpawnBomb())
         {
             if(GameManager.Instance.levelItems[ItemUpgradeType.Bomb] > 0)
             {
