@@ -85,20 +85,20 @@ public class Enemy : MonoBehaviour
     RaycastHit DetectDistanceToWallOrBox(DIRECTION direction)
     {
         int mask = LayerMask.GetMask(new string[] { "MapElement" });
-        Vector3 temp = Vector3.zero;
+        Vector3 rayDirection = Vector3.zero;
         switch (direction)
         {
             case DIRECTION.UP:
-                temp = new Vector3(0, 0, 1);
+                rayDirection = new Vector3(0, 0, 1);
                 break;
             case DIRECTION.LEFT:
-                temp = Vector3.left;
+                rayDirection = Vector3.left;
                 break;
             case DIRECTION.DOWN:
-                temp = new Vector3(0, 0, -1);
+                rayDirection = new Vector3(0, 0, -1);
                 break;
             case DIRECTION.RIGHT:
-                temp = Vector3.right;
+                rayDirection = Vector3.right;
                 break;
 
         }
@@ -106,7 +106,7 @@ public class Enemy : MonoBehaviour
         RaycastHit hit;
         // On a miss the default hit keeps distance 0, so the caller treats that direction as
         // blocked.
-        Physics.Raycast(transform.position, temp, out hit, Mathf.Infinity, mask);
+        Physics.Raycast(transform.position, rayDirection, out hit, Mathf.Infinity, mask);
         return hit;
     }
 
